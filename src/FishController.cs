@@ -143,7 +143,8 @@ public class FishController : MonoBehaviour {
 			move = swim_speed;
 		}
 
+		// Turns in place about the world vertical axis, rotation_speed degrees each step.
 		void Rotate_Trapped(){
-		
+			transform.Rotate (0, rotation_speed, 0, Space.World);
 		}
 }
