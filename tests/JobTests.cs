@@ -253,7 +253,7 @@ public class JobTests {
 		Projector caustics = Tagged ("CameraProjector").GetComponent<Projector> ();
 		var frames = new List<string> ();
 		for (int i = 0; i < 12; i++, Play ("wait 1"))
-			if (frames.LastOrDefault () != caustics.material.GetTexture ("_ShadowTex").name) frames.Add (caustics.material.GetTexture ("_ShadowTex").name);
+			if (frames.LastOrDefault () != caustics.material.textures ["_ShadowTex"].name) frames.Add (caustics.material.textures ["_ShadowTex"].name);
 		Assert.Equal (Enumerable.Range (0, frames.Count).Select (i => "Caustic" + i % 3), frames);
 		Assert.InRange (frames.Count, 7, 8);
 		Transform camera = Tagged ("MainCamera").transform;

@@ -35,11 +35,9 @@ namespace UnityEngine {
 	public class Texture2D : Object { }
 
 	public class Material : Object {
-		Dictionary<string, Texture2D> textures = new Dictionary<string, Texture2D> ();
+		internal Dictionary<string, Texture2D> textures = new Dictionary<string, Texture2D> ();
 
 		public void SetTexture (string name, Texture2D value) { textures [name] = value; }
-		// The host's part: the texture shown.
-		public Texture2D GetTexture (string name) { return textures.GetValueOrDefault (name); }
 	}
 
 	public class Projector : Behaviour {
