@@ -12,10 +12,10 @@ public class CameraController : MonoBehaviour {
 	void Start () {
 
 		target = GameObject.FindGameObjectWithTag ("Lure").transform;
-		// Offsets are read once, from the camera's world position along the lure's up and forward
-		// axes, times the lure's x scale.
-		up = Vector3.Dot (target.up, transform.position) * target.localScale.x;
-		back = Vector3.Dot (target.forward, transform.position) * target.localScale.x;
+		// Offsets are read once, from the camera's position relative to the lure along the lure's up
+		// and forward axes, times the lure's x scale.
+		up = Vector3.Dot (target.up, transform.position - target.position) * target.localScale.x;
+		back = Vector3.Dot (target.forward, transform.position - target.position) * target.localScale.x;
 
 	}
 	

@@ -245,6 +245,15 @@ public class JobTests {
 			Assert.True (camera.position.y <= 0);
 		}
 		Assert.True (Lure.position.y > 5);
+		// A lure and camera that start away from the world origin keep the same offset.
+		Dive ("wait 50");
+		camera = Tagged ("MainCamera").transform;
+		Vector3 offset = camera.position - Lure.position, away = new Vector3 (0, -10, 30);
+		Lure.position += away;
+		camera.position += away;
+		camera.GetComponent<CameraController> ().Send ("Start");
+		Play ("wait 50");
+		Assert.Equal (0, Vector3.Distance (offset, camera.position - Lure.position), 2);
 	}
 
 	[Fact]
