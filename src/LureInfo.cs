@@ -49,9 +49,9 @@ public class LureInfo : MonoBehaviour {
 				Fish_Collected = new List<FishType>();
 		}
 
-		public void Add_ToBag(float fish_size, FishType fish_type){ // add weight and fish to the currrent bag.
+		public void Add_ToBag(float fish_weight, FishType fish_type){ // add weight and fish to the currrent bag.
 				// Adds whatever value is passed; CatchFish passes fish_weight.
-				weight_collected += fish_size;
+				weight_collected += fish_weight;
 				Fish_Collected.Add (fish_type);
 				// StartFishing must have run in this scene so that gameController is set.
 				gameController.DisplayBag (weight_collected);
